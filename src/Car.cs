@@ -91,7 +91,7 @@ public class Car : Vehicle
 
     public override bool ManualReverse
     {
-        get { return Drivetrain.autoReverse; }
+        get { return !Drivetrain.autoReverse; }
         set { Drivetrain.autoReverse = !value; }
     }
 

@@ -98,7 +98,7 @@ public class EmergencyLights : MonoBehaviour {
 		{
 			float brightness = emergencyLightsSwitch? GetBrightnessValue(i, lightsMode, flares.Length) : 0;
 			bool startFading = true;
-			flares[i].brightness = cam.distance * brightness / cam.distanceMin;
+			flares[i].brightness = cam.distanceMin * brightness / cam.distance;
 			lights.Add(new EmergencyLight(flares[i], brightness, startFading));
 		}
 	}
@@ -169,7 +169,7 @@ public class EmergencyLights : MonoBehaviour {
 			float paramY = (float)lightsCount / 2f;
 			float parabolaA = -maxLightBrightness / (paramY * paramY - lightsCount * paramY);
 			float parabolaB = -parabolaA * lightsCount;
-			float parabolaC =  (float)lightsCount;
+			float parabolaC =  maxLightBrightness;
 			return parabolaA * index * index + parabolaB * index + parabolaC;
 		case EmergencyLightMode.SquaredDecrease:
 			float parY = (float)lightsCount / 2f;

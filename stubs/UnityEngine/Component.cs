@@ -24,6 +24,11 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return gameObject.components.OfType<T>().ToArray();
+        }
+
         public T GetComponentInParent<T>()
         {
             for (Transform current = transform; current != null; current = current.parent)

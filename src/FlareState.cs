@@ -1,0 +1,1 @@
+public enum FlareState { Automatic, ByValue }

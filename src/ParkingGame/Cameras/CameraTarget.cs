@@ -1,0 +1,4 @@
+namespace ParkingGame.Cameras
+{
+    public enum CameraTarget { SensorCenter }
+}

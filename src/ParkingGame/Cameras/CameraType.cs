@@ -1,0 +1,4 @@
+namespace ParkingGame.Cameras
+{
+    public enum CameraType { Third, Pivot, Cabin }
+}

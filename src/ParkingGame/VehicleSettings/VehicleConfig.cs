@@ -1,0 +1,7 @@
+namespace ParkingGame.VehicleSettings
+{
+    public class VehicleConfig
+    {
+        public VehicleCameraSettings CameraSettings { get; set; }
+    }
+}

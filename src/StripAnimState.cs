@@ -1,0 +1,1 @@
+public enum StripAnimState { isClosed, isOpening, isOpen, isClosing }
