@@ -36,14 +36,22 @@ namespace UnityEngine
             get { return !isDestroyed && awoken && isEnabled && gameObject.activeInHierarchy; }
         }
 
+        /// <summary>
+        /// Does nothing when a script's Awake or OnEnable has already changed the object's state
+        /// back.
+        /// </summary>
         internal void HierarchyActiveChanged(bool active)
         {
+            if (active != gameObject.activeInHierarchy)
+            {
+                return;
+            }
             if (active && !awoken)
             {
                 awoken = true;
                 Send("Awake", null);
             }
-            if (isEnabled && !isDestroyed)
+            if (awoken && isEnabled && !isDestroyed && active == gameObject.activeInHierarchy)
             {
                 Send(active ? "OnEnable" : "OnDisable", null);
             }
