@@ -166,7 +166,7 @@ namespace AndroidTools
         {
             var returnValue = startValue;
             if (PluginManager.GetRemoteParameter(parameterName) != string.Empty)
-                float.TryParse(PluginManager.GetRemoteParameter(parameterName), out returnValue);
+                returnValue = float.TryParse(PluginManager.GetRemoteParameter(parameterName), out returnValue) ? returnValue : startValue;
 
             return returnValue;
         }
@@ -175,7 +175,7 @@ namespace AndroidTools
         {
             var returnValue = startValue;
             if (PluginManager.GetRemoteParameter(parameterName) != string.Empty)
-                int.TryParse(PluginManager.GetRemoteParameter(parameterName), out returnValue);
+                returnValue = int.TryParse(PluginManager.GetRemoteParameter(parameterName), out returnValue) ? returnValue : startValue;
 
             return returnValue;
         }

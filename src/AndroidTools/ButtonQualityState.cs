@@ -1,0 +1,8 @@
+namespace AndroidTools
+{
+    public enum ButtonQualityState
+    {
+        Off,
+        On
+    }
+}

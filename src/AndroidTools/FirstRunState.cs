@@ -1,0 +1,7 @@
+namespace AndroidTools
+{
+    public enum FirstRunState
+    {
+        FirstRun
+    }
+}
