@@ -1,0 +1,4 @@
+/// <summary>
+/// An ad system event with no data, such as the end of an ad.
+/// </summary>
+public delegate void AdAction();
