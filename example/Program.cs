@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using AndroidTools;
 using ParkingGame.Cameras;
 using ParkingGame.Gameplay;
 using ParkingGame.IntroCameraAnimation;
 using ParkingGame.VehicleSettings;
+using Performance;
 using Settings;
 using UnityEngine;
 using CameraType = ParkingGame.Cameras.CameraType;
@@ -268,5 +270,57 @@ public static class Program
         engineSound.Play();
         car.StopEngine();
         Say(13, "collision: speed control " + controller.SpeedControl + ", crash handling " + crash + "; engine stopped, sound " + engineSound.isPlaying);
+
+        // The quality manager, with the remote parameters arriving after Init.
+        SystemInfo.systemMemorySize = 2048;
+        AndroidQualityChangeManager quality = AndroidQualityChangeManager.Instance;
+        bool qualityReady = false;
+        quality.IsInitializedEvent += () => qualityReady = true;
+        quality.Init();
+        bool waited = !qualityReady;
+        PluginManager.SetRemoteParameters(new Dictionary<string, string> { { "MIN_FPS_TO_CHANGE_QUALITY", "40" } });
+        Say(16, "quality waited for the remote parameters: " + waited + "; initialized " + qualityReady + ", device " + DevicePerformance.Instance.PerformanceClass
+            + ", quality " + PlayerPrefs.GetInt("QualitySelected", -1) + ", min FPS " + quality.minFPSToChangeQuality);
+        DevicePerformance.Instance.SetPerformanceClass(DevicePerformanceClass.Medium);
+        Say(16, "class changed to Medium: saved quality " + PlayerPrefs.GetInt("QualitySelected", -1));
+
+        // The ad providers, each initialised and showing one ad of each kind it offers.
+        GameObject ads = new GameObject("Ads");
+        List<string> seen = new List<string>();
+        AOLProvider aol = new GameObject("AOLProvider").AddComponent<AOLProvider>();
+        aol.Initialize(ads.transform, new[] { "site", "parking" });
+        aol.InterstitialDisplayEvent += tag => seen.Add("interstitial shown " + tag);
+        aol.BannerHideEvent += () => seen.Add("banner hidden");
+        aol.VideoDisplayEvent += tag => seen.Add("video shown " + tag);
+        aol.VideoWatchedWithSuccessEvent += points => seen.Add("reward " + points);
+        aol.CacheInterstitial("level end");
+        aol.CacheVideo("coins");
+        Run(0.1f);
+        aol.ShowAd("level end");
+        aol.ShowBanner(BannerPosition.Bottom);
+        aol.HideBanner();
+        aol.ShowVideoForCoin("coins");
+        Run(0.1f);
+        Say(17, "AOL ids " + aol.interstitialId + ", " + aol.videoId + ", " + aol.bannerId + ": " + string.Join(", ", seen));
+        seen.Clear();
+
+        AdColonyProvider adColony = new GameObject("AdColonyProvider").AddComponent<AdColonyProvider>();
+        adColony.Initialize(ads.transform, new[] { "app", "rewarded" });
+        adColony.VideoDisplayEvent += tag => seen.Add("video shown " + tag);
+        adColony.VideoWatchedWithSuccessEvent += points => seen.Add("reward " + points);
+        adColony.TouchesDisableEvent += () => seen.Add("touches off");
+        adColony.TouchesEnableEvent += () => seen.Add("touches on");
+        adColony.CacheVideo("coins");
+        Run(0.1f);
+        adColony.ShowVideoForCoin("coins");
+        Run(0.1f);
+        Say(18, "AdColony: " + string.Join(", ", seen));
+
+        Console.WriteLine("[19] YouAppi, through the Java wrapper:");
+        YouAppiBinding.Initialize("token", "interstitial", "video");
+        YouAppiBinding.LoadInterstitial();
+        YouAppiBinding.ShowInterstitial();
+        YouAppiBinding.LoadVideo();
+        YouAppiBinding.ShowVideo();
     }
 }
