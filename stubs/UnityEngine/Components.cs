@@ -81,7 +81,6 @@ namespace UnityEngine
     /// <summary>What the host's physics reports with OnCollisionEnter.</summary>
     public class Collision
     {
-        public Collider collider;
     }
 
     public class Rigidbody : Component
