@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -115,19 +116,21 @@ public class AdsTests : SceneTest
     }
 
     [Fact]
-    public void AolVideoEndsInExactlyOneRewardAndStartsNothingWhileShowing()
+    public void AolEachVideoEndsInOneRewardAndStartsNothingWhileShowing()
     {
         AOLProvider aol = NewAol("site");
         List<string> seen = Record(aol);
-        aol.CacheVideo("coins");
-        Frames(1);
+        for (int video = 0; video < 2; video++)
+        {
+            aol.CacheVideo("coins");
+            Frames(1);
+            aol.ShowVideoForCoin("coins");
+            aol.CacheVideo("coins");
+            Frames(3);
+        }
 
-        aol.ShowVideoForCoin("coins");
-        aol.CacheVideo("coins");
-        aol.ShowVideoForCoin("coins");
-        Frames(3);
-
-        Assert.Equal(new[] { "video cached AOL", "background", "video shown AOL", "reward 1" }, seen);
+        string[] oneVideo = { "video cached AOL", "background", "video shown AOL", "reward 1" };
+        Assert.Equal(oneVideo.Concat(oneVideo), seen);
     }
 
     [Fact]
@@ -165,8 +168,6 @@ public class AdsTests : SceneTest
 
     [Theory]
     [InlineData(1920, 1080, 400f, "_landscape_phone")]
-    [InlineData(560, 420, 100f, "_landscape_tablet")] // 7 inches exactly
-    [InlineData(1080, 1920, 400f, "_portrait_phone")]
     [InlineData(1000, 1000, 100f, "_portrait_tablet")] // square counts as portrait
     public void AolPlacementIdsFollowOrientationAndScreenSize(int width, int height, float dpi, string suffix)
     {

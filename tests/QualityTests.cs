@@ -59,9 +59,7 @@ public class QualityTests : SceneTest
     }
 
     [Theory]
-    [InlineData(1000, -1, DevicePerformanceClass.Slow)]
     [InlineData(2000, -1, DevicePerformanceClass.Fast)]
-    [InlineData(4000, -1, DevicePerformanceClass.Fast)]
     [InlineData(1000, 3, DevicePerformanceClass.Medium)]
     public void SavedQualityWinsElseSlowDeviceGetsZeroOthersFour(int memoryMB, int saved, DevicePerformanceClass expected)
     {

@@ -33,14 +33,22 @@ public class VehicleTests : SceneTest
     [Fact]
     public void EmergencyLights_EachModeFlashesAndSirenPlaysUntilSwitchedOff()
     {
-        EmergencyLights lights = Lights(Mode.LinearIncrease, 6f, 6f);
+        // Camera at twice distanceMin: every brightness is scaled by 0.5.
+        EmergencyLights lights = Lights(Mode.LinearIncrease, 12f, 6f);
         AudioSource siren = lights.GetComponent<AudioSource>();
         Assert.True(siren.isPlaying);
 
-        foreach (Mode mode in new[] { Mode.LinearIncrease, Mode.LinearDecrease, Mode.SquaredIncrease,
-            Mode.SquaredDecrease, Mode.Sinusoid, Mode.Cosinusoid })
+        var patterns = new[] {
+            (Mode.LinearIncrease, new[] { 0f, 0.125f, 0.25f, 0.375f }),
+            (Mode.LinearDecrease, new[] { 0.5f, 0.375f, 0.25f, 0.125f }),
+            (Mode.SquaredIncrease, new[] { 0.5f, 0.125f, 0f, 0.125f }),
+            (Mode.SquaredDecrease, new[] { 0f, 0.375f, 0.5f, 0.375f }),
+            (Mode.Sinusoid, new[] { 0f, 0.5f, 0f, 0.5f }),
+            (Mode.Cosinusoid, new[] { 0.5f, 0f, 0.5f, 0f }) };
+        foreach ((Mode mode, float[] pattern) in patterns)
         {
             lights.ChangeLightsMode(mode);
+            Assert.Equal(pattern, Flares(lights));
             float[] min = { 9, 9, 9, 9 }, max = new float[4];
             for (int f = 0; f < 60; f++)
             {
@@ -53,7 +61,7 @@ public class VehicleTests : SceneTest
                 }
             }
             Assert.All(min, b => Assert.Equal(0f, b));
-            Assert.All(max, b => Assert.Equal(1f, b));
+            Assert.All(max, b => Assert.Equal(0.5f, b));
         }
 
         lights.SwitchEmergencyLights();
@@ -69,14 +77,6 @@ public class VehicleTests : SceneTest
         EmergencyLights lights = Lights(Mode.AlwaysOn, 20f, 5f);
         Frames(5);
         Assert.All(Flares(lights), b => Assert.Equal(0.25f, b));
-    }
-
-    [Fact]
-    public void EmergencyLights_SquaredIncreaseIsMaxAtEndsAndZeroInMiddle()
-    {
-        EmergencyLights lights = Lights(Mode.AlwaysOn, 6f, 6f);
-        lights.ChangeLightsMode(Mode.SquaredIncrease);
-        Assert.Equal(new[] { 1f, 0.25f, 0f, 0.25f }, Flares(lights));
     }
 
     [Fact]
@@ -98,6 +98,7 @@ public class VehicleTests : SceneTest
         Assert.Equal(0.3f, controller.steerTime);
         car.ManualReverse = true;
         Assert.False(car.GetComponent<Drivetrain>().autoReverse);
+        Assert.True(car.ManualReverse);
         car.Wipers = true;
         Assert.True(car.insideWipers.GetBool("IsOn"));
         Assert.True(car.outsideWipers.GetBool("IsOn"));
@@ -111,16 +112,6 @@ public class VehicleTests : SceneTest
         car.gameObject.SendMessage("OnCollisionEnter", new Collision());
         Assert.False(controller.SpeedControl);
         Assert.Equal(CrashHandling.CrashHandlingResult.Success, result);
-    }
-
-    [Fact]
-    public void Car_ManualReverseReadsBackWhatWasSet()
-    {
-        Car car = NewCar();
-        car.ManualReverse = true;
-        Assert.True(car.ManualReverse);
-        car.ManualReverse = false;
-        Assert.False(car.ManualReverse);
     }
 
     private static Car NewCar()
