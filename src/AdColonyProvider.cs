@@ -12,6 +12,7 @@ public class AdColonyProvider : MonoBehaviour, IProvider, IVideoAds, ITouchesDis
 	string zoneID;
 	bool useCurrency;
 	bool whileVideoCache = false;
+	bool videoRewarded = false;
 	InterstitialAd cachedVideo;
 	private bool isProviderEnable = true;
 	private bool isVideoEnable = true;
@@ -135,12 +136,13 @@ public class AdColonyProvider : MonoBehaviour, IProvider, IVideoAds, ITouchesDis
 	}
 
 	/// <summary>
-	/// The reward callback only logs; the reward is reported from VideoFinished instead.
+	/// Only records whether the SDK granted the reward; it is reported from VideoFinished.
 	/// </summary>
 	public void OnAdRewardGranted(string param1, bool param2, string param3, int param4)
 	{
 		if (PMLogger.DEBUG)
 			PMLogger.Log("AdColonyProvider :: OnAdRewardGranted");
+		videoRewarded = param2;
 	}
 
 	void VideoStarted(AdColony.InterstitialAd ad)
@@ -151,18 +153,21 @@ public class AdColonyProvider : MonoBehaviour, IProvider, IVideoAds, ITouchesDis
 	}
 
 	/// <summary>
-	/// Every close counts as a successful watch worth 1 point, and the touches are enabled again.
+	/// A close after a granted reward counts as a successful watch worth 1 point, any other close
+	/// as canceled; either way the touches are enabled again.
 	/// </summary>
 	void VideoFinished(AdColony.InterstitialAd ad)
 	{
 		if (PMLogger.DEBUG)
 			PMLogger.Log("AdColonyProvider :: VideoFinished");
-		// The event runs while cachedVideo is still set, so a CacheVideo call from a listener is
-		// skipped.
-		OnVideoWatchedWithSuccess(1);
-		// Clearing the ad ensures it is never shown twice and lets the next CacheVideo request
-		// another.
+		// Clearing the ad before the events ensures it is never shown twice and lets a listener's
+		// CacheVideo request another.
 		cachedVideo = null;
+		if (videoRewarded)
+			OnVideoWatchedWithSuccess(1);
+		else
+			OnVideoWatchingCaneceled();
+		videoRewarded = false;
 	}
 
 

@@ -67,16 +67,23 @@ public class AdsTests : SceneTest
         adColony.GetVideoRequestEvent += (tag, variant) => seen.Add("request " + tag + " " + variant);
         adColony.TouchesDisableEvent += () => seen.Add("touches off");
         adColony.TouchesEnableEvent += () => seen.Add("touches on");
+        adColony.VideoWatchingCaneceledEvent += () => seen.Add("canceled");
 
         adColony.CacheVideo("coins");
         Frames(1);
         Assert.True(adColony.IsVideoAvailable());
+        adColony.VideoWatchedWithSuccessEvent += points => adColony.CacheVideo("next");
         adColony.ShowVideoForCoin("coins");
         Frames(3);
+        AdColony.Ads.NextAdClosedEarly = true;
+        adColony.ShowVideoForCoin("next");
+        Frames(3);
 
-        // The SDK grants the reward and then closes the ad: the provider reports one reward.
-        Assert.Equal(new[] { "request AC coins", "video cached AC", "touches off", "background", "video shown AC",
-            "reward 1", "touches on" }, seen);
+        // The SDK grants the reward and then closes the ad: the provider reports one reward, and a
+        // listener caches the next video. That one is closed before its end: no reward.
+        string[] shown = { "touches off", "background", "video shown AC" };
+        Assert.Equal(new[] { "request AC coins", "video cached AC" }.Concat(shown).Concat(new[] { "reward 1", "request AC next",
+            "touches on", "video cached AC" }).Concat(shown).Concat(new[] { "canceled", "touches on" }), seen);
         Assert.False(adColony.IsVideoAvailable());
     }
 

@@ -64,11 +64,18 @@ namespace AdColony
         }
 
         /// <summary>
-        /// The ad opens, grants its reward and closes. No virtual currency is set up for the zone
-        /// here, so the reward has no name and an amount of 1.
+        /// Set by the host when the viewer will close the next ad shown before it ends.
+        /// </summary>
+        public static bool NextAdClosedEarly;
+
+        /// <summary>
+        /// The ad opens, grants its reward (unsuccessful when closed early) and closes. No virtual
+        /// currency is set up for the zone here, so the reward has no name and an amount of 1.
         /// </summary>
         public static void ShowAd(InterstitialAd ad)
         {
+            bool completed = !NextAdClosedEarly;
+            NextAdClosedEarly = false;
             Later(() =>
             {
                 if (OnOpened != null)
@@ -77,7 +84,7 @@ namespace AdColony
                 }
                 if (OnRewardGranted != null)
                 {
-                    OnRewardGranted(ad.zoneId, true, string.Empty, 1);
+                    OnRewardGranted(ad.zoneId, completed, string.Empty, 1);
                 }
                 if (OnClosed != null)
                 {
