@@ -28,6 +28,14 @@ public class FlareBrightnessDistance : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy ()
+	{
+		if(SwitchLensFlaresButton.Instance != null)
+		{
+			SwitchLensFlaresButton.Instance.SwitchFlares -= OnSwitchFlares;
+		}
+	}
+
 	void Update () 
 	{
 		if(_state == FlareState.Automatic)

@@ -36,6 +36,14 @@ public class StopFlareBrightnessDistance : MonoBehaviour {
 		}
 	}
 	
+	void OnDestroy ()
+	{
+		if(SwitchLensFlaresButton.Instance != null)
+		{
+			SwitchLensFlaresButton.Instance.SwitchFlares -= OnSwitchFlares;
+		}
+	}
+
 	void Update () 
 	{
 

@@ -228,6 +228,8 @@ public class CameraTests : SceneTest
         var flare = new GameObject("flare").AddComponent<LensFlare>();
         flare.brightness = 1;
         flare.gameObject.AddComponent<FlareBrightnessDistance>();
+        var stop = new GameObject("stop").AddComponent<LensFlare>();
+        stop.gameObject.AddComponent<StopFlareBrightnessDistance>();
         var b = new GameObject("switch");
         b.AddComponent<Button>();
         b.AddComponent<SwitchLensFlaresButton>().brightness = 0.2f;
@@ -240,6 +242,12 @@ public class CameraTests : SceneTest
         Press(b.transform);
         Frames(1);
         Assert.Equal(1f, flare.brightness);
+        // Flares removed from the scene no longer follow the switch.
+        Object.Destroy(flare.gameObject);
+        Object.Destroy(stop.gameObject);
+        Press(b.transform);
+        Assert.Equal(1f, flare.brightness);
+        Assert.Equal(0f, stop.brightness);
     }
 
     [Fact]
