@@ -201,9 +201,12 @@ public static class Program
         Say(5, "dragged to yaw " + cam.yawAngle + ", position " + cameras.CurrentCameraPosition);
         game.StartGame();
         Run(1f);
-        Say(5, "game started: eased back to yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance);
+        Say(5, "game started: eased back to yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance + ", position " + cameras.CurrentCameraPosition);
 
-        // The view button.
+        // The player drags the camera again and uses the view button.
+        Input.SetMouseButton(0, true);
+        EngineLoop.Frame(1f / 60f);
+        Input.SetMouseButton(0, false);
         for (int i = 0; i < 4; i++)
         {
             viewButton.SendMessage("OnMouseUpAsButton", null);

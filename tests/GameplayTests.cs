@@ -155,6 +155,7 @@ public class GameplayTests : SceneTest
         gm.StartGame();
         Frames(30);
         AssertBack();
+        Assert.Equal(RelativeCameraPosition.Back, CameraSettingsManager.Instance.CurrentCameraPosition);
     }
 
     [Fact]

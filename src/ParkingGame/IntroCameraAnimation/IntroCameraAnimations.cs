@@ -83,6 +83,7 @@ namespace ParkingGame.IntroCameraAnimation
                 GameManager.Instance.LevelLoaded -= GameManager_Instance_LevelLoaded;
                 GameManager.Instance.VehicleLoaded -= GameManager_Instance_VehicleLoaded;
                 GameManager.Instance.GameStarted -= GameManager_Instance_GameStarted;
+                GameManager.Instance.LevelPreload -= GameManager_Instance_LevelPreload;
             }
 
             if (CrashHandling.Instance != null)
@@ -189,7 +190,7 @@ namespace ParkingGame.IntroCameraAnimation
                 lastLoadedLevel = GameSettings.Instance.loadedLevelSettings.LevelName;
                 StartIntroCameraAnimation();
             }
-            else if (!GameManager.Instance.CurrentLevelSettings.EnableIntroCameraAnim)
+            else if (GameManager.Instance.CurrentLevelSettings != null && !GameManager.Instance.CurrentLevelSettings.EnableIntroCameraAnim)
             {
                 lastLoadedLevel = GameSettings.Instance.loadedLevelSettings.LevelName;
             }
@@ -274,8 +275,8 @@ namespace ParkingGame.IntroCameraAnimation
 
         /// <summary>
         /// Each axis progress runs from 0 to 1 at its speed per second; with goBackYaw 4, yaw takes
-        /// 0.25 s. The animation ends by itself only when all four axes reach 1, and offset
-        /// progress advances only while the offset is nonzero.
+        /// 0.25 s. The animation ends by itself once yaw, pitch and distance reach 1 and the offset
+        /// is zero; offset progress advances only while the offset is nonzero.
         /// </summary>
         IEnumerator BackToDefaultAnimation()
         {
@@ -329,7 +330,7 @@ namespace ParkingGame.IntroCameraAnimation
                     cam.targetOffset = _tempOffsetVec;
                 }
 
-                if ((animTime_Offset >= 1 && animTime_Distance >= 1 && animTime_Yaw >= 1 && animTime_Pitch >= 1))
+                if (((animTime_Offset >= 1 || cam.targetOffset == Vector3.zero) && animTime_Distance >= 1 && animTime_Yaw >= 1 && animTime_Pitch >= 1))
                 {
                     FinishBackToDefaultAnimation();
                 }
