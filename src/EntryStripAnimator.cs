@@ -91,6 +91,12 @@ public class EntryStripAnimator : MonoBehaviour {
 		}
 	}
 
+    // Invoke by name can only call a method without parameters.
+    private void CloseStrip()
+    {
+        CloseStrip(false);
+    }
+
     private void CloseStrip(bool closeImmediate = false)
 	{
         if (animState == StripAnimState.isOpen || animState == StripAnimState.isOpening)
@@ -98,7 +104,7 @@ public class EntryStripAnimator : MonoBehaviour {
             isStripCloseRun = true;
             StopCoroutine("StripOpen");
             StopCoroutine("StripClose");
-            StartCoroutine(StripClose(closeImmediate));
+            StartCoroutine("StripClose", closeImmediate);
 		}
 
 	}

@@ -202,7 +202,18 @@ public class GameplayTests : SceneTest
         Assert.InRange(b.strip.localEulerAngles.z, 89, 90);
         Assert.False(b.sound.isPlaying);
         b.gameObject.SendMessage("OnTriggerExit", car);
-        Frames(300);
+        for (int i = 0; i < 600 && !b.sound.isPlaying; i++)
+        {
+            Frames(1);
+        }
+        Frames(30);
+        // The vehicle comes back while the strip closes: it opens all the way again.
+        Assert.InRange(b.strip.localEulerAngles.z, 2, 88);
+        b.gameObject.SendMessage("OnTriggerEnter", car);
+        Frames(200);
+        Assert.InRange(b.strip.localEulerAngles.z, 89, 90);
+        b.gameObject.SendMessage("OnTriggerExit", car);
+        Frames(400);
         Assert.InRange(b.strip.localEulerAngles.z, 0, 1);
         Assert.False(b.sound.isPlaying);
     }
