@@ -76,15 +76,16 @@ public class QualityTests : SceneTest
     }
 
     [Theory]
-    [InlineData("1500", 1500)]
-    [InlineData("1.5GB", 1400)]
-    public void RemoteParameterReplacesStandardValueUnlessMalformed(string value, int expected)
+    [InlineData("1500", 1500, 1500f)]
+    [InlineData("1.5GB", 1400, 35f)]
+    public void RemoteParameterReplacesStandardValueUnlessMalformed(string value, int expected, float expectedFPS)
     {
-        Ready("RAM_MEMORY_TO_SLOW_PERFORMANCE", value);
+        PluginManager.SetRemoteParameters(new Dictionary<string, string> { { "RAM_MEMORY_TO_SLOW_PERFORMANCE", value }, { "MIN_FPS_TO_CHANGE_QUALITY", value } });
 
         AndroidQualityChangeManager manager = Init(4000);
 
         Assert.Equal(expected, manager.RAM_MemoryToSlowPerformance);
+        Assert.Equal(expectedFPS, manager.minFPSToChangeQuality);
         Assert.Equal(2200, manager.RAM_MemoryToMediumPerformance);
     }
 }
