@@ -25,6 +25,16 @@ public static class Program
         }
     }
 
+    /// <summary>
+    /// One frame with the first mouse button held: a camera drag by the current mouse axes.
+    /// </summary>
+    static void Drag()
+    {
+        Input.SetMouseButton(0, true);
+        EngineLoop.Frame(1f / 60f);
+        Input.SetMouseButton(0, false);
+    }
+
     static void Say(int job, string text)
     {
         Console.WriteLine("[" + job + "] " + text);
@@ -194,26 +204,20 @@ public static class Program
         Say(5, "intro finished: " + introFinished + ", camera at yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance + ", position " + cameras.CurrentCameraPosition);
 
         // The player drags the camera, then the game starts and the camera eases back.
-        Input.SetMouseButton(0, true);
         Input.SetAxis("Mouse X", 40f);
-        EngineLoop.Frame(1f / 60f);
-        Input.SetMouseButton(0, false);
+        Drag();
         Say(5, "dragged to yaw " + cam.yawAngle + ", position " + cameras.CurrentCameraPosition);
         game.StartGame();
         Run(1f);
         Say(5, "game started: eased back to yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance + ", position " + cameras.CurrentCameraPosition);
 
         // The player drags the camera again and uses the view button.
-        Input.SetMouseButton(0, true);
-        EngineLoop.Frame(1f / 60f);
-        Input.SetMouseButton(0, false);
+        Drag();
         for (int i = 0; i < 4; i++)
         {
             viewButton.SendMessage("OnMouseUpAsButton", null);
         }
-        Input.SetMouseButton(0, true);
-        EngineLoop.Frame(1f / 60f);
-        Input.SetMouseButton(0, false);
+        Drag();
         string dragged = cameras.CurrentCamType + "/" + cameras.CurrentCameraPosition;
         viewButton.SendMessage("OnMouseUpAsButton", null);
         Say(1, "after the drag a press returns to " + toggled[0] + ", then " + toggled[1] + ", " + toggled[2] + ", wrapping to " + toggled[3] + "; after another drag (" + dragged + ") to " + toggled[4]);
