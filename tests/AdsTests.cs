@@ -81,9 +81,9 @@ public class AdsTests : SceneTest
 
         // The SDK grants the reward and then closes the ad: the provider reports one reward, and a
         // listener caches the next video. That one is closed before its end: no reward.
-        string[] shown = { "touches off", "background", "video shown AC" };
-        Assert.Equal(new[] { "request AC coins", "video cached AC" }.Concat(shown).Concat(new[] { "reward 1", "request AC next",
-            "touches on", "video cached AC" }).Concat(shown).Concat(new[] { "canceled", "touches on" }), seen);
+        Assert.Equal(new[] { "request AC coins", "video cached AC", "touches off", "background", "video shown AC",
+            "reward 1", "request AC next", "touches on", "video cached AC", "touches off", "background", "video shown AC",
+            "canceled", "touches on" }, seen);
         Assert.False(adColony.IsVideoAvailable());
     }
 
