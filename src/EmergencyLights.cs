@@ -162,17 +162,17 @@ public class EmergencyLights : MonoBehaviour {
 		switch(mode)
 		{
 		case EmergencyLightMode.LinearIncrease:
-			return (float)maxLightBrightness / (float) lightsCount * index;
+			return maxLightBrightness / lightsCount * index;
 		case EmergencyLightMode.LinearDecrease:
-			return -maxLightBrightness / (float)lightsCount * index + maxLightBrightness;
+			return -maxLightBrightness / lightsCount * index + maxLightBrightness;
 		case EmergencyLightMode.SquaredIncrease:
-			float paramY = (float)lightsCount / 2f;
+			float paramY = lightsCount / 2f;
 			float parabolaA = -maxLightBrightness / (paramY * paramY - lightsCount * paramY);
 			float parabolaB = -parabolaA * lightsCount;
 			float parabolaC =  maxLightBrightness;
 			return parabolaA * index * index + parabolaB * index + parabolaC;
 		case EmergencyLightMode.SquaredDecrease:
-			float parY = (float)lightsCount / 2f;
+			float parY = lightsCount / 2f;
 			float prA = maxLightBrightness / (parY * (parY - lightsCount));
 			float prB = -prA * lightsCount;
 			return prA * index * index + prB * index;
