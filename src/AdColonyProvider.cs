@@ -138,11 +138,11 @@ public class AdColonyProvider : MonoBehaviour, IProvider, IVideoAds, ITouchesDis
 	/// <summary>
 	/// Only records whether the SDK granted the reward; it is reported from VideoFinished.
 	/// </summary>
-	public void OnAdRewardGranted(string param1, bool param2, string param3, int param4)
+	public void OnAdRewardGranted(string zoneId, bool success, string rewardName, int rewardAmount)
 	{
 		if (PMLogger.DEBUG)
 			PMLogger.Log("AdColonyProvider :: OnAdRewardGranted");
-		videoRewarded = param2;
+		videoRewarded = success;
 	}
 
 	void VideoStarted(AdColony.InterstitialAd ad)

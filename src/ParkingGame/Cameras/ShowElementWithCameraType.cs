@@ -31,9 +31,9 @@ namespace ParkingGame.Cameras
             }
         }
 
-        private void HandleCameraPositionChanged(RelativeCameraPosition arg1, CameraType arg2)
+        private void HandleCameraPositionChanged(RelativeCameraPosition position, CameraType type)
         {
-            SetState(arg2);
+            SetState(type);
         }
 
         /// <summary>

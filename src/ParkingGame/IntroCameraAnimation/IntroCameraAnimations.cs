@@ -131,9 +131,9 @@ namespace ParkingGame.IntroCameraAnimation
             CameraFreeMove.Instance.CameraMoved += CameraFreeMove_Instance_CameraMoved;
         }
 
-        void CrashHandling_Instance_ShouldGameEnd(CrashHandling.CrashHandlingResult obj)
+        void CrashHandling_Instance_ShouldGameEnd(CrashHandling.CrashHandlingResult result)
         {
-            if (obj == CrashHandling.CrashHandlingResult.Success)
+            if (result == CrashHandling.CrashHandlingResult.Success)
             {
                 StopAllAnimations();
             }
@@ -217,7 +217,7 @@ namespace ParkingGame.IntroCameraAnimation
             StopAllAnimations();
         }
 
-        void CameraSettingsManager_Instance_CameraPositionChanged(RelativeCameraPosition arg1, CameraType arg2)
+        void CameraSettingsManager_Instance_CameraPositionChanged(RelativeCameraPosition position, CameraType type)
         {
             if (GameManager.Instance.IsLevelLoaded)
             {
