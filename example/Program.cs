@@ -35,11 +35,6 @@ public static class Program
         Input.SetMouseButton(0, false);
     }
 
-    static void Say(int job, string text)
-    {
-        Console.WriteLine("[" + job + "] " + text);
-    }
-
     static GameObject Child(string name, Transform parent)
     {
         GameObject child = new GameObject(name);
@@ -160,8 +155,8 @@ public static class Program
         Camera.onPostRender += rendered => renders++;
 
         EngineLoop.Frame(1f / 60f);
-        Say(15, "render once: the snapshot camera rendered " + renders + " time(s); still in the scene: " + (snapshot != null));
-        Say(14, "static batching before the level loads: " + building.isPartOfStaticBatch);
+        Console.WriteLine("render once: the snapshot camera rendered " + renders + " time(s); still in the scene: " + (snapshot != null));
+        Console.WriteLine("static batching before the level loads: " + building.isPartOfStaticBatch);
 
         // Before the level loads the camera keeps the scene's distance limits (loading a level
         // sets distanceMin to 0, which darkens the distance-scaled flares): lights and flares.
@@ -176,21 +171,21 @@ public static class Program
         }
         bool sirenOn = emergency.GetComponent<AudioSource>().isPlaying;
         emergency.SwitchEmergencyLights(false);
-        Say(9, "lights on: a beacon flashed between " + least + " and " + most + ", siren " + sirenOn + "; off: beacon " + beacons[0].brightness + ", siren " + emergency.GetComponent<AudioSource>().isPlaying);
+        Console.WriteLine("lights on: a beacon flashed between " + least + " and " + most + ", siren " + sirenOn + "; off: beacon " + beacons[0].brightness + ", siren " + emergency.GetComponent<AudioSource>().isPlaying);
         float automatic = headlight.brightness;
         buttons.SendMessage("OnMouseUpAsButton", null);
         Run(0.1f);
         float byValue = headlight.brightness;
         buttons.SendMessage("OnMouseUpAsButton", null);
         Run(0.1f);
-        Say(10, "headlight " + automatic + " at distance " + cam.distance + " (min " + cam.distanceMin + "), " + byValue + " by the switch, " + headlight.brightness + " after the next press");
+        Console.WriteLine("headlight " + automatic + " at distance " + cam.distance + " (min " + cam.distanceMin + "), " + byValue + " by the switch, " + headlight.brightness + " after the next press");
 
         controller.brakeKey = true;
         Run(0.2f);
         float braking = brakeLight.brightness;
         controller.brakeKey = false;
         Run(0.2f);
-        Say(11, "brake light " + braking + " while braking, " + brakeLight.brightness + " after");
+        Console.WriteLine("brake light " + braking + " while braking, " + brakeLight.brightness + " after");
 
         // The level loads with the intro sweep.
         bool introStarted = false;
@@ -198,18 +193,18 @@ public static class Program
         intro.IntroCameraAnimationStarted += () => introStarted = true;
         intro.IntroCameraAnimationFinished += () => introFinished = true;
         game.LoadLevel(new LevelSettings { LevelName = "Parking 1", EnableIntroCameraAnim = true, LastSelectedIntroCameraAnimation = "Sweep" });
-        Say(14, "static batching once the level is loaded: " + building.isPartOfStaticBatch);
-        Say(5, "intro started: " + introStarted + ", camera at yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance);
+        Console.WriteLine("static batching once the level is loaded: " + building.isPartOfStaticBatch);
+        Console.WriteLine("intro started: " + introStarted + ", camera at yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance);
         Run(3f);
-        Say(5, "intro finished: " + introFinished + ", camera at yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance + ", position " + cameras.CurrentCameraPosition);
+        Console.WriteLine("intro finished: " + introFinished + ", camera at yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance + ", position " + cameras.CurrentCameraPosition);
 
         // The player drags the camera, then the game starts and the camera eases back.
         Input.SetAxis("Mouse X", 40f);
         Drag();
-        Say(5, "dragged to yaw " + cam.yawAngle + ", position " + cameras.CurrentCameraPosition);
+        Console.WriteLine("dragged to yaw " + cam.yawAngle + ", position " + cameras.CurrentCameraPosition);
         game.StartGame();
         Run(1f);
-        Say(5, "game started: eased back to yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance + ", position " + cameras.CurrentCameraPosition);
+        Console.WriteLine("game started: eased back to yaw " + cam.yawAngle + ", pitch " + cam.pitchAngle + ", distance " + cam.distance + ", position " + cameras.CurrentCameraPosition);
 
         // The player drags the camera again and uses the view button.
         Drag();
@@ -220,33 +215,33 @@ public static class Program
         Drag();
         string dragged = cameras.CurrentCamType + "/" + cameras.CurrentCameraPosition;
         viewButton.SendMessage("OnMouseUpAsButton", null);
-        Say(1, "after the drag a press returns to " + toggled[0] + ", then " + toggled[1] + ", " + toggled[2] + ", wrapping to " + toggled[3] + "; after another drag (" + dragged + ") to " + toggled[4]);
+        Console.WriteLine("after the drag a press of the view button returns to " + toggled[0] + ", then " + toggled[1] + ", " + toggled[2] + ", wrapping to " + toggled[3] + "; after another drag (" + dragged + ") to " + toggled[4]);
         toggle.ChangeCamera(CameraType.Cabin, RelativeCameraPosition.Back);
-        Say(1, "ChangeCamera to the Back views picks the last of them: " + cameras.CurrentCamType);
-        Say(2, "cabin wheel shown in Cabin view: " + wheelObject.activeSelf);
+        Console.WriteLine("ChangeCamera to the Back views picks the last of them: " + cameras.CurrentCamType);
+        Console.WriteLine("cabin wheel shown in Cabin view: " + wheelObject.activeSelf);
 
         // In the cabin the player steers and brakes.
         wheelAnimator.Play(Animator.StringToHash("Base.Idle"), 0, 0f);
         controller.steering = 0.5f;
         Run(0.1f);
-        Say(7, "steering 0.5 from Idle: Left " + wheelAnimator.GetBool("Left") + ", Right " + wheelAnimator.GetBool("Right"));
+        Console.WriteLine("steering 0.5 from Idle: Left " + wheelAnimator.GetBool("Left") + ", Right " + wheelAnimator.GetBool("Right"));
         wheelAnimator.Play(Animator.StringToHash("Base.Left"), 0, 0.5f);
         Run(2f);
-        Say(7, "in the Left state the clip plays at Speed " + wheelAnimator.GetFloat("Speed"));
-        Say(6, "steering 0.5 turned the wheel to " + wheelObject.transform.localEulerAngles.z + " degrees (-90)");
+        Console.WriteLine("in the Left state the clip plays at Speed " + wheelAnimator.GetFloat("Speed"));
+        Console.WriteLine("steering 0.5 turned the wheel to " + wheelObject.transform.localEulerAngles.z + " degrees (-90)");
         viewButton.SendMessage("OnMouseUpAsButton", null);
-        Say(2, "cabin wheel shown in " + cameras.CurrentCamType + " view: " + wheelObject.activeSelf);
+        Console.WriteLine("cabin wheel shown in " + cameras.CurrentCamType + " view: " + wheelObject.activeSelf);
 
         // Driving in Pivot view.
         viewButton.SendMessage("OnMouseUpAsButton", null);
         body.velocity = car.transform.forward * 8f;
         Run(2f);
-        Say(3, cameras.CurrentCamType + " view driving forward at " + car.DrivingDirection + ": " + cameras.CurrentCameraPosition);
-        Say(8, "spoiler at speed " + drivetrain.velo + ": " + spoiler.transform.localPosition);
+        Console.WriteLine(cameras.CurrentCamType + " view driving forward at " + car.DrivingDirection + ": " + cameras.CurrentCameraPosition);
+        Console.WriteLine("spoiler at speed " + drivetrain.velo + ": " + spoiler.transform.localPosition);
         body.velocity = car.transform.forward * -3f;
         Run(2f);
-        Say(3, cameras.CurrentCamType + " view reversing at " + car.DrivingDirection + ": " + cameras.CurrentCameraPosition);
-        Say(8, "spoiler at speed " + drivetrain.velo + ": " + spoiler.transform.localPosition);
+        Console.WriteLine(cameras.CurrentCamType + " view reversing at " + car.DrivingDirection + ": " + cameras.CurrentCameraPosition);
+        Console.WriteLine("spoiler at speed " + drivetrain.velo + ": " + spoiler.transform.localPosition);
 
         // Into and out of the entry barrier and the camera zone.
         barrier.SendMessage("OnTriggerEnter", carCollider);
@@ -254,29 +249,29 @@ public static class Program
         float stillClosed = strip.strip.localEulerAngles.z;
         body.velocity = Vector3.zero;
         Run(0.5f);
-        Say(12, "barrier at " + stillClosed + " degrees while the car moves; once it slows, opening with sound " + strip.sound.isPlaying);
+        Console.WriteLine("barrier at " + stillClosed + " degrees while the car moves; once it slows, opening with sound " + strip.sound.isPlaying);
         Run(3f);
-        Say(12, "barrier open at " + strip.strip.localEulerAngles.z + " degrees, sound " + strip.sound.isPlaying);
+        Console.WriteLine("barrier open at " + strip.strip.localEulerAngles.z + " degrees, sound " + strip.sound.isPlaying);
         barrier.SendMessage("OnTriggerExit", carCollider);
         Run(6f);
-        Say(12, "car left: barrier closed at " + strip.strip.localEulerAngles.z + " degrees");
+        Console.WriteLine("car left: barrier closed at " + strip.strip.localEulerAngles.z + " degrees");
         zone.SendMessage("OnTriggerEnter", carCollider);
         string inside = cam.cameraMode.ToString();
         zone.SendMessage("OnTriggerExit", carCollider);
-        Say(4, "camera mode in the zone " + inside + ", after it " + cam.cameraMode);
+        Console.WriteLine("camera mode in the zone " + inside + ", after it " + cam.cameraMode);
 
         // Car controls, a crash and the engine stopping.
         car.CanDrive = false;
         car.SteeringSensitivity = 0.4f;
         car.ManualReverse = true;
         car.Wipers = true;
-        Say(13, "controller canDrive " + controller.canDrive + ", steerTime " + controller.steerTime + "; manual reverse " + car.ManualReverse + " (autoReverse " + drivetrain.autoReverse + "); wipers " + car.insideWipers.GetBool("IsOn"));
+        Console.WriteLine("controller canDrive " + controller.canDrive + ", steerTime " + controller.steerTime + "; manual reverse " + car.ManualReverse + " (autoReverse " + drivetrain.autoReverse + "); wipers " + car.insideWipers.GetBool("IsOn"));
         string crash = "none";
         crashHandling.ShouldGameEnd += result => crash = result.ToString();
         carObject.SendMessage("OnCollisionEnter", new Collision());
         engineSound.Play();
         car.StopEngine();
-        Say(13, "collision: speed control " + controller.SpeedControl + ", crash handling " + crash + "; engine stopped, sound " + engineSound.isPlaying);
+        Console.WriteLine("collision: speed control " + controller.SpeedControl + ", crash handling " + crash + "; engine stopped, sound " + engineSound.isPlaying);
 
         // The quality manager, with the remote parameters arriving after Init.
         SystemInfo.systemMemorySize = 2048;
@@ -286,10 +281,10 @@ public static class Program
         quality.Init();
         bool waited = !qualityReady;
         PluginManager.SetRemoteParameters(new Dictionary<string, string> { { "MIN_FPS_TO_CHANGE_QUALITY", "40" } });
-        Say(16, "quality waited for the remote parameters: " + waited + "; initialized " + qualityReady + ", device " + DevicePerformance.Instance.PerformanceClass
+        Console.WriteLine("quality waited for the remote parameters: " + waited + "; initialized " + qualityReady + ", device " + DevicePerformance.Instance.PerformanceClass
             + ", quality " + PlayerPrefs.GetInt("QualitySelected", -1) + ", min FPS " + quality.minFPSToChangeQuality);
         DevicePerformance.Instance.SetPerformanceClass(DevicePerformanceClass.Medium);
-        Say(16, "class changed to Medium: saved quality " + PlayerPrefs.GetInt("QualitySelected", -1));
+        Console.WriteLine("class changed to Medium: saved quality " + PlayerPrefs.GetInt("QualitySelected", -1));
 
         // The ad providers, each initialised and showing one ad of each kind it offers.
         GameObject ads = new GameObject("Ads");
@@ -308,7 +303,7 @@ public static class Program
         aol.HideBanner();
         aol.ShowVideoForCoin("coins");
         Run(0.1f);
-        Say(17, "AOL ids " + aol.interstitialId + ", " + aol.videoId + ", " + aol.bannerId + ": " + string.Join(", ", seen));
+        Console.WriteLine("AOL ids " + aol.interstitialId + ", " + aol.videoId + ", " + aol.bannerId + ": " + string.Join(", ", seen));
         seen.Clear();
 
         AdColonyProvider adColony = new GameObject("AdColonyProvider").AddComponent<AdColonyProvider>();
@@ -321,9 +316,9 @@ public static class Program
         Run(0.1f);
         adColony.ShowVideoForCoin("coins");
         Run(0.1f);
-        Say(18, "AdColony: " + string.Join(", ", seen));
+        Console.WriteLine("AdColony: " + string.Join(", ", seen));
 
-        Console.WriteLine("[19] YouAppi, through the Java wrapper:");
+        Console.WriteLine("YouAppi, through the Java wrapper:");
         YouAppiBinding.Initialize("token", "interstitial", "video");
         YouAppiBinding.LoadInterstitial();
         YouAppiBinding.ShowInterstitial();
